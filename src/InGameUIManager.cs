@@ -95,7 +95,11 @@ public class InGameUIManager : MonoBehaviour
     void Update()
     {
         TimeValue -= Time.deltaTime;
-        TargetTex.text = string.Empty + TargetAchived + " / " + TargetsValue;
+        // After the win, "Target Completed" stays.
+        if (!isOnce1)
+        {
+            TargetTex.text = string.Empty + TargetAchived + " / " + TargetsValue;
+        }
         // isTimeOrHealth is shared by both offers and never reset, so only one popup (time or
         // health) appears per level, whichever triggers first.
         if (TimeValue <= 5.0f && !isTimeOrHealth)
@@ -115,16 +119,9 @@ public class InGameUIManager : MonoBehaviour
 
 
 
-        // The display assumes TimeValue stays at or below 119.5; e.g. 95.4 shows "1:35", but 130
-        // would show "1:70".
-        if (TimeValue > 60)
-        {
-            TimerTex.text = "1:" + (Mathf.RoundToInt(TimeValue - 60)).ToString("00");
-        }
-        else
-        {
-            TimerTex.text = "0:" + Mathf.RoundToInt(TimeValue).ToString("00");
-        }
+        // Whole seconds shown as m:ss; e.g. 95.4 shows "1:35" and 59.7 "1:00".
+        int seconds = Mathf.RoundToInt(TimeValue);
+        TimerTex.text = seconds / 60 + ":" + (seconds % 60).ToString("00");
 
         // Clamping to 0 keeps the display at "0:00" while Update keeps running with timeScale at
         // 0.
