@@ -28,8 +28,8 @@ public class InGameUIManager : MonoBehaviour
     public GameObject TutManager;
     public float TimeValue = 120;
     
-     bool isOnce;
-     bool isOnce1;
+     bool isLost;
+     bool isTargetCompleted;
     int currentLevel;
     public bool isWin, isRoaring;
 
@@ -96,7 +96,7 @@ public class InGameUIManager : MonoBehaviour
     {
         TimeValue -= Time.deltaTime;
         // After the win, "Target Completed" stays.
-        if (!isOnce1)
+        if (!isTargetCompleted)
         {
             TargetTex.text = string.Empty + TargetAchived + " / " + TargetsValue;
         }
@@ -129,23 +129,24 @@ public class InGameUIManager : MonoBehaviour
         {
             TimeValue = 0.0f;
             Time.timeScale = 0;
-            // isOnce makes the loss screen, sound and interstitial fire a single time even though
+            // isLost makes the loss screen, sound and interstitial fire a single time even though
             // this branch is hit every frame.
-            if(!isOnce)
+            if(!isLost)
             {
                 LooseScreen.SetActive(true);
                 AudioManager.Instance.PlaySound("levelFailed");
-                isOnce = true;
+                isLost = true;
                 if (PlayerPrefs.GetInt("RemoveAds") == 0)
                 {
                     UnityAdsManager.Instance.ShowInterstitialAds();
                 }
             }
         }
-        // isOnce1 guards the reward so coins and unlocks are granted once per win, not per frame.
-        if(TargetAchived >= TargetsValue && !isOnce1)
+        // isTargetCompleted guards the reward so coins and unlocks are granted once per win, not per
+        // frame.
+        if(TargetAchived >= TargetsValue && !isTargetCompleted)
         {
-          isOnce1 = true;
+          isTargetCompleted = true;
           currentLevel = PlayerPrefs.GetInt("CurrentLevel");
           // A new level is unlocked only when the player beats the highest unlocked one; replaying
           // an earlier level gives coins but no unlock.
