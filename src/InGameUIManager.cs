@@ -98,7 +98,7 @@ public class InGameUIManager : MonoBehaviour
         // After the win, "Target Completed" stays.
         if (!isTargetCompleted)
         {
-            TargetTex.text = string.Empty + TargetAchived + " / " + TargetsValue;
+            TargetTex.text = TargetAchived + " / " + TargetsValue;
         }
         // isTimeOrHealth is shared by both offers and never reset, so only one popup (time or
         // health) appears per level, whichever triggers first.
@@ -156,9 +156,7 @@ public class InGameUIManager : MonoBehaviour
                 PlayerPrefs.SetInt("TotalUnlockLevels", currentLevel);
           }
 
-          int _Count = PlayerPrefs.GetInt("Count");
-          _Count++;
-          PlayerPrefs.SetInt("Count", _Count);
+          PlayerPrefs.SetInt("Count", PlayerPrefs.GetInt("Count") + 1);
           PlayerPrefs.SetInt("DiscountCount", PlayerPrefs.GetInt("DiscountCount") + 1);
           // Every win adds 1000 coins regardless of level or remaining time.
           PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + 1000);
